@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LanguageCtrl : MonoBehaviour
+{
+    private Text ShowText;
+    public int ID = -1;
+
+    void Awake()
+    {
+        ShowText = GetComponent<Text>();
+    }
+
+    void OnEnable()
+    {
+        LanguageManager.ChangeLanguage += Check;
+        Check();
+    }
+
+    void OnDisable()
+    {
+        LanguageManager.ChangeLanguage -= Check;
+    }
+
+    void Check()
+    {
+        if (ID == -1)
+            return;
+
+        ShowText.text = LanguageManager.Array[ID][LanguageManager.LanguageID];
+    }
+}
