@@ -1,5 +1,4 @@
 using UnityEngine;
-using ScreenCapturing;
 using UnityEngine.UI;
 
 public class CheckChildren : MonoBehaviour {

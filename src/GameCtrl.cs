@@ -104,7 +104,12 @@ public class GameCtrl : MonoBehaviour
             StageNum--;
 
             RiseProgressControler.mInstance.ReviveReSetLessHalfPositionProgress();
-            CreateStage(0);
+            if (!CreateStage(0))
+            {
+                //非挑战模式：重新生成复活的那一段并继续
+                CreatStage(StageIDList[StageIDList.Count - 1]);
+                Bo_GameStart = true;
+            }
         }
         else
         {
@@ -120,6 +125,8 @@ public class GameCtrl : MonoBehaviour
     public void GameStart()
     {        
         GameManager.Score = 0;
+        //挑战模式在加载界面之后开始
+        Bo_GameStart = GameManager.CurrentGameMode != GameManager.LevelModeEnum.ChallengeMode;
     }
 
     void GameOver()

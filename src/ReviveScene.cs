@@ -18,6 +18,7 @@ public class ReviveScene : SceneCtrl
     private void OnEnable()
     {
         ReadTime = 9.9f;
+        HasWatchAd = false;
         NoObj.transform.DOKill();
         NoObj.transform.localScale = Vector3.zero;
     }

@@ -161,7 +161,7 @@ public class SkinShopScene : SceneCtrl
 
     public void WatchAdBtnShow()
     {
-        WatchAdBtn.SetActive(false);
+        WatchAdBtn.SetActive(true);
     }
 
     public void RefeshWatchAdShow()

@@ -99,7 +99,7 @@ public class TitleScene : SceneCtrl {
 
     public void WatchAdBtnShow()
     {
-        WatchAdBtn.gameObject.SetActive(false);
+        WatchAdBtn.gameObject.SetActive(true);
     }
 
     public void RefeshWatchAdShow()
@@ -417,7 +417,7 @@ public class TitleScene : SceneCtrl {
                 {
                     level = pLength - 1;
                 }
-                GameCtrl.instance.CreateStage(level);
+                GameCtrl.instance.CreateStage(level, false);
             }
             levesId.Add(level);
 
@@ -471,7 +471,7 @@ public class TitleScene : SceneCtrl {
                 level = pLength - 1;
             }
 
-            GameCtrl.instance.CreateStage(level);
+            GameCtrl.instance.CreateStage(level, false);
 
             levesId.Add(level);
         }

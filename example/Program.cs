@@ -1,0 +1,15 @@
+// The start: a console program doing the engine's part. It loads the scene, then runs the frame loop on
+// the player's typed commands (see Host.Do) until `quit`, Escape or the end of input.
+using System;
+
+public static class Program
+{
+    public static void Main()
+    {
+        Host.Start();
+        string line;
+        while ((line = Console.ReadLine()) != null && Host.Do(line))
+        {
+        }
+    }
+}
