@@ -354,7 +354,7 @@ public static class Host
         {
             case "click":
                 if (Clickable(words[1]) == null) Console.WriteLine("not clickable: " + words[1]);
-                EngineLoop.Run(0.25f);
+                EngineLoop.Run(0.4f);
                 break;
             case "type":
                 InputField field = GameObject.Find(words[1]).GetComponent<InputField>();
@@ -419,6 +419,7 @@ public static class Host
                 if (text.text != "") sb.AppendLine("  " + text.transform.parent.name + "/" + text.name + ": " + text.text);
             }
         }
+        if (GameCtrl.instance != null && GameCtrl.instance.loadingObj.activeSelf) sb.AppendLine("[Loading]");
         return sb.ToString();
     }
 }

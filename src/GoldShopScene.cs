@@ -9,7 +9,7 @@ public class GoldShopScene : SceneCtrl
 
     public void ShowRomaveAdGo()
     {
-        romaveAdGo.SetActive(false);
+        romaveAdGo.SetActive(true);
     }
 
     private void OnEnable()
