@@ -153,7 +153,7 @@ public static class Host
         active.levelImgs = new Image[6];
         for (int i = 0; i < 6; i++)
         {
-            active.levelImgs[i] = Go("Level" + i, active.transform).AddComponent<Image>();
+            active.levelImgs[i] = Go("ActiveLevel" + i, active.transform).AddComponent<Image>();
             Label(active.levelImgs[i].transform, "Text", "");
         }
         title.levelActiveUI = active;

@@ -37,6 +37,8 @@ public static class EngineLoop
 
     public static void Frame()
     {
+        // The host's calls between frames (clicks, drags) stand for the last frame's Update: what they Destroy() goes now.
+        Doom();
         Time.frameCount++;
         float dt = Time.deltaTime = FrameTime * Time.timeScale;
         now += dt;
@@ -58,16 +60,21 @@ public static class EngineLoop
         Resume(false);
         Each(snap, M.LateUpdate);
         Resume(true);
+        Doom();
+        Input.EndFrame();
+        all.RemoveAll(g => g.dead);
+        behaviours.RemoveAll(b => b.dead);
+        routines.RemoveAll(c => c.done);
+    }
+
+    static void Doom()
+    {
         while (doomed.Count > 0)
         {
             var d = doomed.ToArray();
             doomed.Clear();
             Array.ForEach(d, DestroyNow);
         }
-        Input.EndFrame();
-        all.RemoveAll(g => g.dead);
-        behaviours.RemoveAll(b => b.dead);
-        routines.RemoveAll(c => c.done);
     }
 
     public static void Run(float seconds)
