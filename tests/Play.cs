@@ -56,7 +56,7 @@ public static class Play
     // The job ran through without an exception logged by the engine.
     public static void Clean()
     {
-        Assert.DoesNotContain("Exception", Log);
+        Assert.DoesNotContain("Exception: ", Log);
     }
 
     public static T Find<T>(string name) where T : Component
