@@ -41,8 +41,6 @@ public static class TJAds
     // Whether a reward ad is ready; only a test sets it false.
     public static bool RewardReady = true;
 
-    public static bool BannerShown { get; private set; }
-
     public static void ShowNormal(Param param)
     {
         Debug.Log("[ad] interstitial");
@@ -50,13 +48,11 @@ public static class TJAds
 
     public static void ShowBanner(Param param)
     {
-        BannerShown = true;
         Debug.Log("[ad] banner at " + param.place);
     }
 
     public static void RemoveBanner(Param param)
     {
-        BannerShown = false;
         Debug.Log("[ad] banner removed");
     }
 
@@ -120,11 +116,9 @@ public class PushIconPanel
 
     public static PushIconPanel Instance => instance ??= new PushIconPanel();
 
-    public bool Shown { get; private set; } = true;
-
     public void PushIconClose()
     {
-        Shown = false;
+        Debug.Log("[sdk] cross-promotion icon closed");
     }
 
     public void PushClick()

@@ -68,6 +68,7 @@ public class ModeTests
         Assert.Equal("2", Play.Find<Text>("RightText").text);
         Play.Do("wait 32");
         Assert.True(Play.Find<Transform>("ChallengePassLevelPanel").gameObject.activeSelf);
+        Assert.True(ParticleSystemControler.mInstance.Particles[0].isPlaying);
         Assert.False(GameCtrl.Bo_GameStart);
         Play.Do("wait 4.5");
         Play.Do("click HomeBtn");

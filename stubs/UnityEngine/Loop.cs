@@ -347,7 +347,6 @@ public static class Time
     public static float deltaTime { get; internal set; }
     public static float unscaledDeltaTime => EngineLoop.FrameTime;
     public static float time => (float)EngineLoop.now;
-    public static float unscaledTime => (float)EngineLoop.unow;
     public static int frameCount { get; internal set; }
     public static float fixedDeltaTime { get; set; } = 0.02f;
     public static float timeScale { get; set; } = 1;

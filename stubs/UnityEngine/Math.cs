@@ -50,7 +50,6 @@ public struct Vector3
     public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
     public static float SqrMagnitude(Vector3 a) => a.sqrMagnitude;
     public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-    public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
     public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
     public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
@@ -74,14 +73,6 @@ public struct Quaternion
     public float x, y, z, w;
     public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
     public static Quaternion identity => new(0, 0, 0, 1);
-
-    // Unity's order: z, then x, then y.
-    public static Quaternion Euler(float x, float y, float z)
-    {
-        float h = Mathf.Deg2Rad * 0.5f, cx = MathF.Cos(x * h), sx = MathF.Sin(x * h);
-        float cy = MathF.Cos(y * h), sy = MathF.Sin(y * h), cz = MathF.Cos(z * h), sz = MathF.Sin(z * h);
-        return new(cy * sx * cz + sy * cx * sz, sy * cx * cz - cy * sx * sz, cy * cx * sz - sy * sx * cz, cy * cx * cz + sy * sx * sz);
-    }
 }
 
 [Serializable]
@@ -90,8 +81,6 @@ public struct Color
     public float r, g, b, a;
     public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
     public static Color white => new(1, 1, 1);
-    public static Color black => new(0, 0, 0);
-    public static Color clear => new(0, 0, 0, 0);
     public static bool operator ==(Color x, Color y) => x.Equals(y);
     public static bool operator !=(Color x, Color y) => !x.Equals(y);
     public override bool Equals(object o) => o is Color c && r == c.r && g == c.g && b == c.b && a == c.a;
@@ -125,17 +114,12 @@ public static class Mathf
     public static float Clamp01(float v) => Clamp(v, 0, 1);
     public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static float MoveTowards(float c, float t, float d) => Abs(t - c) <= d ? t : c + MathF.Sign(t - c) * d;
-    public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8);
     public static float Round(float f) => MathF.Round(f);
-    public static int RoundToInt(float f) => (int)MathF.Round(f);
-    public static int FloorToInt(float f) => (int)MathF.Floor(f);
-    public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
 }
 
 public static class Random
 {
     static System.Random rng = new();
-    public static void InitState(int seed) => rng = new System.Random(seed);
     public static float value => Range(0f, 1f);
     public static int Range(int min, int max) => min < max ? rng.Next(min, max) : min;
     public static float Range(float min, float max) => min + (max - min) * (float)(rng.Next(16777217) / 16777216.0);

@@ -31,15 +31,15 @@ public static class PlayerPrefs
 
     static void Set(string key, string type, string value)
     {
+        if (Get(key, type) == value)
+            return;
         D[key] = new[] { type, value };
         Save();
     }
 
     public static int GetInt(string key, int defaultValue = 0) => Get(key, "i") is string s ? int.Parse(s, Inv) : defaultValue;
-    public static float GetFloat(string key, float defaultValue = 0) => Get(key, "f") is string s ? float.Parse(s, Inv) : defaultValue;
     public static string GetString(string key, string defaultValue = "") => Get(key, "s") ?? defaultValue;
     public static void SetInt(string key, int value) => Set(key, "i", value.ToString(Inv));
-    public static void SetFloat(string key, float value) => Set(key, "f", value.ToString("R", Inv));
     public static void SetString(string key, string value) => Set(key, "s", value ?? "");
     public static bool HasKey(string key) => D.ContainsKey(key);
 
@@ -47,12 +47,6 @@ public static class PlayerPrefs
     {
         if (D.Remove(key))
             Save();
-    }
-
-    public static void DeleteAll()
-    {
-        D.Clear();
-        Save();
     }
 
     public static void Save()
@@ -124,7 +118,6 @@ public static class Application
     static SystemLanguage? language;
     public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
     public static int targetFrameRate { get; set; } = -1;
-    public static bool isPlaying => true;
     public static void Quit() => EngineLoop.quit = true;
 
     // From the OS culture unless the host sets it.
@@ -214,37 +207,15 @@ public class SpriteRenderer : Renderer
 {
     public Sprite sprite;
     public Color color = Color.white;
-    public bool flipX;
 }
 
-public class Collider2D : Behaviour
-{
-    public bool isTrigger;
-}
+public class Collider2D : Behaviour { }
 
-public class BoxCollider2D : Collider2D
-{
-    public Vector2 size = Vector2.one;
-}
+public class BoxCollider2D : Collider2D { }
 
-public class CircleCollider2D : Collider2D
-{
-    public float radius = 0.5f;
-}
+public class PolygonCollider2D : Collider2D { }
 
-public class PolygonCollider2D : Collider2D
-{
-    public Vector2[] points = new Vector2[0];
-}
-
-public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-
-public class Rigidbody2D : Component
-{
-    public Vector2 velocity;
-    public float gravityScale = 1;
-    public RigidbodyType2D bodyType;
-}
+public class Rigidbody2D : Component { }
 
 // The plain stand-in for the physics spring: each fixed step puts its object at target. Until a target is set,
 // target follows the object (autoConfigureTarget).

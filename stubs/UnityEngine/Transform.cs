@@ -12,7 +12,6 @@ public class Transform : Component
     [SerializeField] Vector3 ls = Vector3.one;
 
     public Vector3 localPosition { get => lp; set => lp = value; }
-    public Quaternion localRotation { get => lr; set => lr = value; }
     public Quaternion rotation { get => lr; set => lr = value; }
     public Vector3 localScale { get => ls; set => ls = value; }
     public Vector3 lossyScale => parentT is null ? ls : Vector3.Scale(parentT.lossyScale, ls);
