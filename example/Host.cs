@@ -345,6 +345,8 @@ public static class Host
         return collider;
     }
 
+    public const string Usage = "commands: click NAME, type NAME TEXT, drag X Y, key NAME, wait SECONDS, show, quit";
+
     // 玩家的一条命令；quit 或退出游戏时返回 false
     public static bool Do(string line)
     {
@@ -378,7 +380,7 @@ public static class Host
             case "quit":
                 return false;
             default:
-                Console.WriteLine("commands: click NAME, type NAME TEXT, drag X Y, key NAME, wait SECONDS, show, quit");
+                Console.WriteLine(Usage);
                 break;
         }
         return !EngineLoop.QuitRequested;
@@ -393,6 +395,11 @@ public static class Host
     // 从圆的位置拖到世界坐标 (x, y)，用时约0.2秒
     static void Drag(Vector3 to)
     {
+        if (!game.gameObject.activeInHierarchy)
+        {
+            Console.WriteLine("the drag area is in the game screen");
+            return;
+        }
         Camera cam = Camera.main;
         Vector3 from = cam.WorldToScreenPoint(game.TargetCircle.transform.position);
         Input.mousePosition = from;

@@ -8,8 +8,17 @@ public static class Program
     {
         Host.Start();
         string line;
-        while ((line = Console.ReadLine()) != null && Host.Do(line))
+        while ((line = Console.ReadLine()) != null)
         {
+            try
+            {
+                if (!Host.Do(line)) break;
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is NullReferenceException)
+            {
+                // 打错的命令：名字不存在或参数不对
+                Console.WriteLine(Host.Usage);
+            }
         }
     }
 }
