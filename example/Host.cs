@@ -4,7 +4,6 @@
 using System;
 using System.IO;
 using System.Text;
-using Destructible2D;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -277,7 +276,7 @@ public static class Host
         return items;
     }
 
-    // 场景段预制体：Stage、BG、ChildBG；第0段有一个可切分的障碍物，第5段有发射器
+    // 场景段预制体：Stage、BG、ChildBG；第0段有一个可切分的障碍物，第1到15段有切好的碎块，第5段还有发射器
     static GameObject StagePrefab(int id)
     {
         GameObject root = new GameObject("Stage" + id);
