@@ -11,6 +11,9 @@ public class AudioManager : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        //重新加载场景后，去掉随旧场景销毁的音源
+        List_SoundAS.RemoveAll(_as => _as == null);
+        List_MusicAS.RemoveAll(_as => _as == null);
 
         if (Switch)
             AudioListener.volume = 1;
@@ -45,6 +48,10 @@ public class AudioManager : MonoBehaviour
                 PlayerPrefs.SetInt("SoundSwitch", 1);
             else
                 PlayerPrefs.SetInt("SoundSwitch", 0);
+            foreach (AudioSource _as in List_SoundAS)
+            {
+                _as.volume = (float)PlayerPrefs.GetInt("SoundSwitch");
+            }
         }
     }
 

@@ -117,8 +117,8 @@ public class GameCtrl : MonoBehaviour
             Bo_GameRevive = true;
             StageNum = 0;
 
-            CreatStage(0);
             StageIDList.Clear();
+            CreatStage(0);
         }
     }
 

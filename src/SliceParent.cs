@@ -58,7 +58,7 @@ public class SliceParent : MonoBehaviour
         {
             List<SliceNew> temp1 = needSliceList.GetRange(index, 15);
             parentList.Add(temp1);
-            index += 15 - 1;
+            index += 15;
             listNum -= 15;
         }
         if (listNum <= 15)

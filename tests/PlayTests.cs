@@ -78,6 +78,15 @@ public class PlayTests
         Assert.Equal(0, Count<CheckChildrenNew>());
         Assert.True(Balloon.instance.Skin.enabled);
         Assert.True(GameCtrl.Bo_GameStart);
+        // pieces whose collider child sits off their pivot are swept all the same
+        Play.Start();
+        Play.Do("click EndLessModeBtn", "wait 1");
+        foreach (CheckChildrenNew piece in Object.FindObjectsOfType<CheckChildrenNew>())
+        {
+            piece.childTrans.localPosition = new Vector3(0, -1, 0);
+        }
+        Play.Do("wait 10");
+        Assert.Equal(0, Count<CheckChildrenNew>());
         Play.Clean();
     }
 

@@ -14,6 +14,9 @@ public class StartTests
         Assert.Equal(1, PlayerPrefs.GetInt("FirstGame"));
         Assert.True(PlayerPrefs.HasKey("BalloonSkin0"));
         Assert.True(PlayerPrefs.GetInt("DailyInit") > 0);
+        // the scene loaded again: the music plays on the new AudioManager
+        Host.Start();
+        Assert.True(AudioManager.Instance.GetComponent<AudioSource>().isPlaying);
         Play.Clean();
     }
 }

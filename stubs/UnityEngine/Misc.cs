@@ -172,7 +172,7 @@ public class AudioClip : Object
     public float length = 1;
 }
 
-// State only: a clip that does not loop plays for its length of game time.
+// State only: a clip that does not loop plays for its length of game time; a destroyed source plays nothing.
 public class AudioSource : Behaviour
 {
     public AudioClip clip;
@@ -180,7 +180,7 @@ public class AudioSource : Behaviour
     public bool loop, mute, playOnAwake = true;
     bool playing;
     double end;
-    public bool isPlaying => playing && clip != null && (loop || EngineLoop.now < end);
+    public bool isPlaying => !dead && playing && clip != null && (loop || EngineLoop.now < end);
 
     public void Play()
     {
