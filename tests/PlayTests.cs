@@ -78,6 +78,7 @@ public class PlayTests
         Assert.Equal(0, Count<CheckChildrenNew>());
         Assert.True(Balloon.instance.Skin.enabled);
         Assert.True(GameCtrl.Bo_GameStart);
+        Play.Clean();
         // pieces whose collider child sits off their pivot are swept all the same
         Play.Start();
         Play.Do("click EndLessModeBtn", "wait 1");
