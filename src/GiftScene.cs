@@ -163,8 +163,8 @@ public class GiftScene : SceneCtrl
         {
             try
             {
-                int num2 = int.Parse(this.code.Remove(0, 5));
-                if (num2 > 0 && num2 <= 5000)
+                int num = int.Parse(this.code.Remove(0, 5));
+                if (num > 0 && num <= 5000)
                 {
                     this.Tip.text = "恭喜";
                     PlayerPrefs.SetInt("BalloonSkin" + 7, 0);
@@ -179,10 +179,10 @@ public class GiftScene : SceneCtrl
                     this.Tip.text = "请输入正确的兑换码..";
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                Debug.Log(ex2.GetType().ToString());
-                if (ex2.GetType() == typeof(FormatException))
+                Debug.Log(ex.GetType().ToString());
+                if (ex.GetType() == typeof(FormatException))
                 {
                     this.Tip.text = "请输入正确的兑换码";
                 }
@@ -192,8 +192,8 @@ public class GiftScene : SceneCtrl
         {
             try
             {
-                int num3 = int.Parse(this.code.Remove(0, 5));
-                if (num3 > 0 && num3 <= 5000)
+                int num = int.Parse(this.code.Remove(0, 5));
+                if (num > 0 && num <= 5000)
                 {
                     this.Tip.text = "恭喜";
                     PlayerPrefs.SetInt("BalloonSkin" + 2, 0);
@@ -208,10 +208,10 @@ public class GiftScene : SceneCtrl
                     this.Tip.text = "请输入正确的兑换码";
                 }
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                Debug.Log(ex3.GetType().ToString());
-                if (ex3.GetType() == typeof(FormatException))
+                Debug.Log(ex.GetType().ToString());
+                if (ex.GetType() == typeof(FormatException))
                 {
                     this.Tip.text = "请输入正确的兑换码";
                 }
@@ -221,8 +221,8 @@ public class GiftScene : SceneCtrl
         {
             try
             {
-                int num4 = int.Parse(this.code.Remove(0, 5));
-                if (num4 > 0 && num4 <= 5000)
+                int num = int.Parse(this.code.Remove(0, 5));
+                if (num > 0 && num <= 5000)
                 {
                     this.Tip.text = "恭喜";
                     PlayerPrefs.SetInt("BalloonSkin" + 12, 0);
@@ -237,10 +237,10 @@ public class GiftScene : SceneCtrl
                     this.Tip.text = "请输入正确的兑换码";
                 }
             }
-            catch (Exception ex4)
+            catch (Exception ex)
             {
-                Debug.Log(ex4.GetType().ToString());
-                if (ex4.GetType() == typeof(FormatException))
+                Debug.Log(ex.GetType().ToString());
+                if (ex.GetType() == typeof(FormatException))
                 {
                     this.Tip.text = "请输入正确的兑换码";
                 }
@@ -250,8 +250,8 @@ public class GiftScene : SceneCtrl
         {
             try
             {
-                int num5 = int.Parse(this.code.Remove(0, 5));
-                if (num5 > 0 && num5 <= 5000)
+                int num = int.Parse(this.code.Remove(0, 5));
+                if (num > 0 && num <= 5000)
                 {
                     this.Tip.text = "恭喜";
                     PlayerPrefs.SetInt("BalloonSkin" + 11, 0);
@@ -266,10 +266,10 @@ public class GiftScene : SceneCtrl
                     this.Tip.text = "请输入正确的兑换码..";
                 }
             }
-            catch (Exception ex5)
+            catch (Exception ex)
             {
-                Debug.Log(ex5.GetType().ToString());
-                if (ex5.GetType() == typeof(FormatException))
+                Debug.Log(ex.GetType().ToString());
+                if (ex.GetType() == typeof(FormatException))
                 {
                     this.Tip.text = "请输入正确的兑换码";
                 }
@@ -279,8 +279,8 @@ public class GiftScene : SceneCtrl
         {
             try
             {
-                int num6 = int.Parse(this.code.Remove(0, 5));
-                if (num6 > 0 && num6 <= 5000)
+                int num = int.Parse(this.code.Remove(0, 5));
+                if (num > 0 && num <= 5000)
                 {
                     this.Tip.text = "恭喜";
                     PlayerPrefs.SetInt("BalloonSkin" + 27, 0);
@@ -295,10 +295,10 @@ public class GiftScene : SceneCtrl
                     this.Tip.text = "请输入正确的兑换码..";
                 }
             }
-            catch (Exception ex6)
+            catch (Exception ex)
             {
-                Debug.Log(ex6.GetType().ToString());
-                if (ex6.GetType() == typeof(FormatException))
+                Debug.Log(ex.GetType().ToString());
+                if (ex.GetType() == typeof(FormatException))
                 {
                     this.Tip.text = "请输入正确的兑换码";
                 }
@@ -308,8 +308,8 @@ public class GiftScene : SceneCtrl
         {
             try
             {
-                int num7 = int.Parse(this.code.Remove(0, 5));
-                if (num7 > 0 && num7 <= 50000)
+                int num = int.Parse(this.code.Remove(0, 5));
+                if (num > 0 && num <= 50000)
                 {
                     this.Tip.text = "恭喜";
                     PlayerPrefs.SetInt("BalloonSkin" + 13, 0);
@@ -324,10 +324,10 @@ public class GiftScene : SceneCtrl
                     this.Tip.text = "请输入正确的兑换码";
                 }
             }
-            catch (Exception ex7)
+            catch (Exception ex)
             {
-                Debug.Log(ex7.GetType().ToString());
-                if (ex7.GetType() == typeof(FormatException))
+                Debug.Log(ex.GetType().ToString());
+                if (ex.GetType() == typeof(FormatException))
                 {
                     this.Tip.text = "请输入正确的兑换码";
                 }
@@ -337,8 +337,8 @@ public class GiftScene : SceneCtrl
         {
             try
             {
-                int num8 = int.Parse(this.code.Remove(0, 5));
-                if (num8 > 0 && num8 <= 50000)
+                int num = int.Parse(this.code.Remove(0, 5));
+                if (num > 0 && num <= 50000)
                 {
                     this.Tip.text = "恭喜";
                     PlayerPrefs.SetInt("BalloonSkin" + 14, 0);
@@ -353,10 +353,10 @@ public class GiftScene : SceneCtrl
                     this.Tip.text = "请输入正确的兑换码";
                 }
             }
-            catch (Exception ex8)
+            catch (Exception ex)
             {
-                Debug.Log(ex8.GetType().ToString());
-                if (ex8.GetType() == typeof(FormatException))
+                Debug.Log(ex.GetType().ToString());
+                if (ex.GetType() == typeof(FormatException))
                 {
                     this.Tip.text = "请输入正确的兑换码";
                 }
