@@ -33,7 +33,7 @@ public class GoldShopScene : SceneCtrl
     public void Buy1()
     {
         if (PlayerPrefs.HasKey("GoldShopBuy1")) return;
-        TJSDKBase.Instance.PayAndroid("1", "60金币", "60金币", new System.Action<bool>((ok) =>
+        TJSDKBase.Instance.PayAndroid("1", "60金币", "60金币", ok =>
         {
             if (ok)
             {
@@ -46,12 +46,12 @@ public class GoldShopScene : SceneCtrl
             {
                 TJSDKBase.Instance.ShowToast("60金币购买失败");
             }
-        }));
+        });
     }
 
     public void Buy6()
     {
-        TJSDKBase.Instance.PayAndroid("6", "90金币", "90金币", new System.Action<bool>((ok) =>
+        TJSDKBase.Instance.PayAndroid("6", "90金币", "90金币", ok =>
         {
             if (ok)
             {
@@ -75,12 +75,12 @@ public class GoldShopScene : SceneCtrl
             {
                 TJSDKBase.Instance.ShowToast("90金币购买失败");
             }
-        }));
+        });
     }
 
     public void Buy12()
     {
-        TJSDKBase.Instance.PayAndroid("12", "210金币", "210金币", new System.Action<bool>((ok) =>
+        TJSDKBase.Instance.PayAndroid("12", "210金币", "210金币", ok =>
         {
             if (ok)
             {
@@ -103,12 +103,12 @@ public class GoldShopScene : SceneCtrl
             {
                 TJSDKBase.Instance.ShowToast("210金币购买失败");
             }
-        }));
+        });
     }
 
     public void Buy18()
     {
-        TJSDKBase.Instance.PayAndroid("18", "360金币", "360金币", new System.Action<bool>((ok) =>
+        TJSDKBase.Instance.PayAndroid("18", "360金币", "360金币", ok =>
         {
             if (ok)
             {
@@ -132,12 +132,12 @@ public class GoldShopScene : SceneCtrl
             {
                 TJSDKBase.Instance.ShowToast("360金币购买失败");
             }
-        }));
+        });
     }
 
     public void BuyRemoveAd()
     {
-        TJSDKBase.Instance.PayAndroid("3", "移除广告", "移除广告", new System.Action<bool>((ok) =>
+        TJSDKBase.Instance.PayAndroid("3", "移除广告", "移除广告", ok =>
         {
             if (ok)
             {
@@ -152,7 +152,7 @@ public class GoldShopScene : SceneCtrl
             {
                 TJSDKBase.Instance.ShowToast("购买失败");
             }
-        }));
+        });
     }
 
     public void Close()

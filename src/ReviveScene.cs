@@ -12,12 +12,12 @@ public class ReviveScene : SceneCtrl
 
     public Image continueImg;
 
-    private float ReadTime;
+    private float LeftTime;
     private bool HasWatchAd;
 
     private void OnEnable()
     {
-        ReadTime = 9.9f;
+        LeftTime = 9.9f;
         HasWatchAd = false;
         NoObj.transform.DOKill();
         NoObj.transform.localScale = Vector3.zero;
@@ -25,11 +25,11 @@ public class ReviveScene : SceneCtrl
 
     private void Update()
     {
-        if (ReadTime > 0)
+        if (LeftTime > 0)
         {
-            ReadTime -= Time.deltaTime;
-            TimeCircle.fillAmount = ReadTime / 9.9f;
-            if (NoObj.transform.localScale.x == 0 && ReadTime < 8)
+            LeftTime -= Time.deltaTime;
+            TimeCircle.fillAmount = LeftTime / 9.9f;
+            if (NoObj.transform.localScale.x == 0 && LeftTime < 8)
             {
                 NoObj.transform.DOScale(Vector3.one * 0.01f, 0.2f).SetEase(Ease.OutBack);
             }
@@ -38,7 +38,7 @@ public class ReviveScene : SceneCtrl
         {
             TimeOver();
         }
-        TimeText.text = ((int)ReadTime + 1).ToString();
+        TimeText.text = ((int)LeftTime + 1).ToString();
     }
 
     public void Continue()
@@ -62,7 +62,7 @@ public class ReviveScene : SceneCtrl
             case RuntimePlatform.Android:
 
                 TJAds.Param param = new TJAds.Param();
-                param.cbi.Add(TJ.DevKit.EventType.发放奖励, new System.Action(() =>
+                param.cbi.Add(TJ.DevKit.EventType.发放奖励, () =>
                   {
                       GameCtrl.Bo_GameRevive = false;
                       SceneManager.instance.CloseScene(SceneManager.SceneName.Revive);
@@ -70,11 +70,11 @@ public class ReviveScene : SceneCtrl
                       GameCtrl.GameInitEvent();
                       GameCtrl.CurrentStageIndex = 0;
                       GameCtrl.instance.CreateStage(0);
-                  }));
-                param.cbi.Add(TJ.DevKit.EventType.没有广告, new System.Action(() =>
+                  });
+                param.cbi.Add(TJ.DevKit.EventType.没有广告, () =>
                 {
                     TJSDKBase.Instance.ShowToast("暂无广告，请稍后尝试");
-                }));
+                });
                 param.extraAd = false;
                 TJAds.ShowReward(param);
                 break;
