@@ -34,7 +34,7 @@ public class AudioManager : MonoBehaviour
                 PlayerPrefs.SetInt("MusicSwitch", 0);
             foreach (AudioSource _as in List_MusicAS)
             {
-                _as.volume = (float)PlayerPrefs.GetInt("MusicSwitch");
+                _as.volume = PlayerPrefs.GetInt("MusicSwitch");
             }
         }
     }
@@ -50,7 +50,7 @@ public class AudioManager : MonoBehaviour
                 PlayerPrefs.SetInt("SoundSwitch", 0);
             foreach (AudioSource _as in List_SoundAS)
             {
-                _as.volume = (float)PlayerPrefs.GetInt("SoundSwitch");
+                _as.volume = PlayerPrefs.GetInt("SoundSwitch");
             }
         }
     }

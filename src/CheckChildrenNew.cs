@@ -124,7 +124,7 @@ public class CheckChildrenNew : MonoBehaviour
         if (isMove)
         {
             speed += Time.fixedDeltaTime * 2;
-            transform.position = Vector2.Lerp(transform.position, (Vector2)(circle.position + offset), Time.fixedDeltaTime * speed);
+            transform.position = Vector2.Lerp(transform.position, circle.position + offset, Time.fixedDeltaTime * speed);
             distance = (transform.position - (circle.position + offset)).magnitude;
             if (distance <= 0.3f)
             {

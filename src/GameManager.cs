@@ -206,15 +206,15 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                SplitTime(System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
+                SplitTime(DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
             }
         }
         else
         {
-            SplitTime(System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
+            SplitTime(DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
         }
 
-        int _i = MyFunction.ConvertDateTimeInt(new System.DateTime(year, month, day, 0, 0, 0));
+        int _i = MyFunction.ConvertDateTimeInt(new DateTime(year, month, day, 0, 0, 0));
         if (_i > PlayerPrefs.GetInt("DailyInit", 0))
         {            
             DailyInit();

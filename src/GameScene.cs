@@ -24,7 +24,7 @@ public class GameScene : SceneCtrl
     public GameObject Hand;
     private Vector3 HandOrgPosition;
 
-    private DG.Tweening.Tweener HandTween;
+    private Tweener HandTween;
 
     private void Awake()
     {
@@ -243,11 +243,11 @@ public class GameScene : SceneCtrl
     {
         if (GameManager.FirstEnterChallengeLevelFlag == true)
         {
-            LevelSliderProgress.value = GameManager.LevelProgress / (float)(LevelsConfig.mInstance.GetSelectLevelLength(GameManager.CurrentSelectLevelIndex) * 25 + 35);
+            LevelSliderProgress.value = GameManager.LevelProgress / (LevelsConfig.mInstance.GetSelectLevelLength(GameManager.CurrentSelectLevelIndex) * 25 + 35);
         }
         else
         {
-            LevelSliderProgress.value = GameManager.LevelProgress / (float)(LevelsConfig.mInstance.GetSelectLevelLength(GameManager.CurrentSelectLevelIndex) * 25);
+            LevelSliderProgress.value = GameManager.LevelProgress / (LevelsConfig.mInstance.GetSelectLevelLength(GameManager.CurrentSelectLevelIndex) * 25);
         }
 
         LeftText.text = (GameManager.CurrentSelectLevelIndex + 1).ToString();

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class TitleScene : SceneCtrl {
     public static TitleScene instance = null;
 
-    public UnityEngine.UI.Text GameTitle;
+    public Text GameTitle;
     public GameObject[] Objs;
     public Sprite[] BgmSprite;
     public GameObject ShopBtn;
@@ -381,8 +381,7 @@ public class TitleScene : SceneCtrl {
         for (int i = 0; i < 4; i++)
         {
             Debug.Log("处在挑战模式");
-            int level = 0;
-            level = MonoSingleMode<LevelsConfig>.mInstance.GetLevel(GameManager.CurrentSelectLevelIndex);
+            int level = MonoSingleMode<LevelsConfig>.mInstance.GetLevel(GameManager.CurrentSelectLevelIndex);
             if (level == -3 && GameCtrl.instance.GetRiseSpeed() > 0)
             {
 
@@ -454,8 +453,7 @@ public class TitleScene : SceneCtrl {
         for (int i = 0; i < ids.Count; i++)
         {
 
-            int level = 0;
-            level = ids[i];
+            int level = ids[i];
             Debug.Log("处在挑战模式" + ids[i]);
             if (level == -1)
             {

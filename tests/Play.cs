@@ -53,7 +53,7 @@ public static class Play
         foreach (string command in commands) Host.Do(command);
     }
 
-    // The job ran through without an exception logged by the engine.
+    // The run went through without an exception logged by the engine.
     public static void Clean()
     {
         Assert.DoesNotContain("Exception: ", Log);
